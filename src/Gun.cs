@@ -14,7 +14,7 @@ public class Gun : MonoBehaviour
 	{
 		speed = 20;
 		cooldown = 0.5f;
-		lastShot = 10 * -1;
+		lastShot = -10;
 	}
 
 	public void Update()

@@ -14,7 +14,7 @@ public class KidneysPizza : MonoBehaviour
 	{
 		speed = 20;
 		cooldown = 2;
-		lastSpawn = 10 * -1;
+		lastSpawn = -10;
 	}
 
 	public void Update()
@@ -22,7 +22,7 @@ public class KidneysPizza : MonoBehaviour
 		if (Time.time > (cooldown + lastSpawn))
 		{
 			Rigidbody instantiatedProjectile = (Rigidbody)Instantiate(projectile, transform.position, transform.rotation);
-			instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, speed * -1, 0));
+			instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, -speed, 0));
 			lastSpawn = Time.time;
 		}
 	}
