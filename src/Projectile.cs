@@ -18,7 +18,7 @@ public class Projectile : MonoBehaviour
 		ContactPoint contact = collision.contacts[0];
 		Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
 		Vector3 pos = contact.point;
-		GameObject go = (GameObject)Instantiate(explosion, pos, rot);
+		Instantiate(explosion, pos, rot);
 		Destroy(this.gameObject);
 	}
 
