@@ -99,9 +99,11 @@ public class TargetScript : MonoBehaviour
 			{
 				moving = 1;
 				transform.position = transform.position + movement;
-				return;
 			}
-			moving = 0;
+			else
+			{
+				moving = 0;
+			}
 		}
 	}
 

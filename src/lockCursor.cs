@@ -48,13 +48,10 @@ public class lockCursor : MonoBehaviour
 			wasLocked = false;
 			this.SetPause(true);
 		}
-		else
+		else if (Screen.lockCursor && !wasLocked)
 		{
-			if (Screen.lockCursor && !wasLocked)
-			{
-				wasLocked = true;
-				this.SetPause(false);
-			}
+			wasLocked = true;
+			this.SetPause(false);
 		}
 	}
 
